@@ -3,9 +3,12 @@
  */
 using UnityEngine;
 
+namespace Objects
+{
 public abstract class Object : MonoBehaviour
 {
     public abstract void SetPool(ObjectsPool Pool);
     public abstract void Active(bool parametr);
     public abstract void SetSettings(int damage, int hp, float TimeForAttack, float Speed, float TimeAfterAttack);
+}
 }
