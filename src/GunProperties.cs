@@ -158,12 +158,14 @@ public class GunProperties : MonoBehaviour
 
         }
 
-        // Missing rounds come out of the reserve, clamped to 0..allAmmo. For example, a 30-round
-        // magazine holding 10 with 50 in reserve leaves 30 in reserve and a full magazine.
-        allAmmoNow = Mathf.Clamp(allAmmoNow - (ammoInMag - ammoInMagNow), 0, allAmmo);
-        if (allAmmoNow < ammoInMag)
+        // Missing rounds come out of the reserve. For example, a 30-round magazine holding 10 with
+        // 50 in reserve leaves 30 in reserve and a full magazine; with 5 in reserve the shortfall
+        // is 15, so the magazine holds 15 and the reserve is empty.
+        allAmmoNow = allAmmoNow - (ammoInMag - ammoInMagNow);
+        if (allAmmoNow < 0)
         {
             ammoInMagNow = ammoInMag - Mathf.Abs(allAmmoNow);
+            allAmmoNow = 0;
         }
         else
         {

@@ -73,6 +73,7 @@ public class PlayerController : MonoBehaviour
         if (!isBlocked)
         {
             playerMotor.Movement();
+            rayZoneProperties.RayZonePosAndRot(transform.position);
             playerMotor.PlayerRotate();
             playerMotor.CamPosAndRot();
         }

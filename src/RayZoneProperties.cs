@@ -13,9 +13,8 @@ public class RayZoneProperties : MonoBehaviour
     public void RayZonePosAndRot(Vector3 player)
     {
 
-        // Translate moves relative to the current position, so the plane's own Y height is added
-        // on each call.
-        plane.transform.Translate(new Vector3(player.x, plane.transform.position.y, player.z));
+        // The plane stands under the player at its own height.
+        plane.transform.position = new Vector3(player.x, plane.transform.position.y, player.z);
         
     }
 

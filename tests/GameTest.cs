@@ -30,4 +30,17 @@ public abstract class GameTest
     }
 
     protected static Enemy_bot[] Zombies() => Object.FindObjectsOfType<Enemy_bot>(false);
+
+    // A zombie handed out by the game's own pool.
+    protected static Enemy_bot Zombie(Vector3 at) =>
+        (Enemy_bot)Scene.Logic.GetComponent<ObjectsPool>().GetObject(at, Quaternion.identity);
+
+    protected static GunProperties Gun => Scene.Player.gunProperties;
+
+    protected static void BuyRifle()
+    {
+        Scene.Player.Score = 200;
+        Object.FindObjectsOfType<ShopButtons>(true)[0].BuyGun(1);
+        Frames(1);
+    }
 }
