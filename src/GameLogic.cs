@@ -47,7 +47,7 @@ public class GameLogic : MonoBehaviour
         {
             // Each shop prefab goes to a random shop point. Points are drawn independently, so two
             // shops can land on the same point.
-            int s = rand.Next(0, PrefabsShops.Length);
+            int s = rand.Next(0, masForShops.Length);
             GameObject go = Instantiate(PrefabsShops[i], masForShops[s].position, masForShops[s].rotation, ParentForShops.transform);
         }
         zombie.player = player;
@@ -111,11 +111,11 @@ public class GameLogic : MonoBehaviour
 
         zombieCountOnRoundAll += r;
         zombieCountOnRoundInOneTime += rand.Next(0, r);
-        CheckRound();
 
         SetDarkZones();
         roundStatus = true;
         triggerCanvas.someMessage("Начало РАУНДА!");
+        CheckRound();
     }
     void CheckRound()
     {

@@ -94,7 +94,7 @@ public class ObjectsPool : MonoBehaviour
         // numOfMembers must not exceed mas.Count, otherwise indexing throws.
         for (int i = 0; i < numOfMembers; i++)
         {
-            mas[i].SetSettings(damage, hp, TimeForAttack, TimeAfterAttack, speed);
+            mas[i].SetSettings(damage, hp, TimeForAttack, speed, TimeAfterAttack);
         }
     }
 }

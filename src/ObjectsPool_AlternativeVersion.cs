@@ -35,9 +35,8 @@ using UnityEngine;
     public void Initialize()
     {
 
-        // All set-up runs only while parentObj is unassigned; an assigned container skips building
-        // mas entirely.
-        if (parentObj == null)
+        // All set-up needs a container to copy; with none assigned nothing is built.
+        if (parentObj != null)
         {
             // SizeOfMas must be at least 5 because slots 0 to 4 are filled just below.
             mas = new List<GameObject>[SizeOfMas];
@@ -52,7 +51,7 @@ using UnityEngine;
             mas[3] = masOfProjectails4;
             mas[4] = masOfZombie;
 
-            // This instantiates the reference that was just checked to be null.
+            // Replaces the container with a fresh copy, as ObjectsPool does.
             parentObj = Instantiate(parentObj);
 
             if (MyObject.GetComponent<Animator>())

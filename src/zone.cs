@@ -47,17 +47,25 @@ public class Zone : MonoBehaviour
         {
             x.SetActive(true);
         }
-        // OpenGates has no body, so gates do not move yet.
+        // OpenGates hides the gates.
         OpenGates();
         Opened = true;
     }
 
     public void CloseGates()
     {
+        foreach (GameObject x in gates)
+        {
+            x.SetActive(true);
+        }
     }
 
     public void OpenGates()
     {
+        foreach (GameObject x in gates)
+        {
+            x.SetActive(false);
+        }
     }
 
     public void SetDark()
