@@ -13,7 +13,7 @@ public class RayZoneProperties : MonoBehaviour
     public void RayZonePosAndRot(Vector3 player)
     {
 
-        // The plane stands under the player at its own height.
+        // The plane follows the player on X and Z and keeps its own height.
         plane.transform.position = new Vector3(player.x, plane.transform.position.y, player.z);
         
     }
