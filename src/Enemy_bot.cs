@@ -118,7 +118,7 @@ public class Enemy_bot : Object
     {
         // Damage and Hp grow additively on every call, while speed and the attack timings are
         // clamped. For example, speed 2.0 plus 0.2 gives 2.2, and timeAfterAttack 2.0 minus 0.1
-        // stays at 1.8.
+        // is clamped to 1.8.
         Damage +=damage;
         Hp +=hp;
         Hp_store = Hp;
