@@ -71,10 +71,10 @@ public class GameLogic : MonoBehaviour
         if(zombieInSceneWas < zombieCountOnRoundAll)
         {
             
-            // The loop ends only when zombieInSceneNow reaches the limit, and that field is
-            // written only by UpdateZmInScNow. The loop therefore depends on the count being
-            // updated during GetObject.
-            while (zombieInSceneNow < zombieCountOnRoundInOneTime)
+            // The loop ends when zombieInSceneNow reaches the limit or the round's total is spawned.
+            // That field is written only by UpdateZmInScNow, so the loop depends on the count
+            // being updated during GetObject.
+            while (zombieInSceneNow < zombieCountOnRoundInOneTime && zombieInSceneWas < zombieCountOnRoundAll)
             {
                 int spawnPoint = rand.Next(0, masOfSpawnPoints.Length);
 

@@ -96,7 +96,7 @@ public class GunProperties : MonoBehaviour
                         // 10 to three enemies and then stops, and Score grows by the same amounts.
                         buffer -= 25;
                         hit = true;
-                        originPoint = hitInfoShot.point + Target.normalized * 0.01f;
+                        originPoint = hitInfoShot.point + (new Vector3(Target.x, gunMussle.position.y, Target.z) - gunMussle.position).normalized * 0.01f;
                         if (buffer <= 0)
                         {
                             break;

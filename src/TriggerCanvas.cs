@@ -10,6 +10,7 @@ public class TriggerCanvas : MonoBehaviour
     public GameObject ShopUI;
     public GameObject text_message;
     private Text text_message_text;
+    private Coroutine textRoutine;
     void Start()
     {
         ShopUI.SetActive(false);
@@ -32,9 +33,10 @@ public class TriggerCanvas : MonoBehaviour
     {
         text_message_text.text = message;
         text_message_text.gameObject.SetActive(true);
-        // Each message hides 3 s after its own start, so a newer message can be hidden early by an
-        // older coroutine.
-        StartCoroutine(TextCoroutine(text_message_text));
+        // Each message hides 3 s after its own start; a newer message stops the older timer.
+        if (textRoutine != null)
+            StopCoroutine(textRoutine);
+        textRoutine = StartCoroutine(TextCoroutine(text_message_text));
     }
     IEnumerator TextCoroutine(Text message)
     {

@@ -52,13 +52,17 @@ public class PlayerTests : GameTest
         Assert.False(bullet.gameObject.activeSelf);
     }
 
-    [Fact]
-    public void ShotPiercesZombiesInALineWith25LessDamageEach()
+    // Far from the world's origin the aim point no longer lies in the shot's direction from it.
+    [Theory]
+    [InlineData(0f)]
+    [InlineData(-150f)]
+    public void ShotPiercesZombiesInALineWith25LessDamageEach(float z)
     {
+        Player.position = new Vector3(0, 1, z);
         Frames(2);
-        Enemy_bot[] line = { Zombie(new Vector3(0.4f, 1, 4)), Zombie(new Vector3(0.4f, 1, 6)), Zombie(new Vector3(0.4f, 1, 8)) };
+        Enemy_bot[] line = { Zombie(new Vector3(0.4f, 1, z + 4)), Zombie(new Vector3(0.4f, 1, z + 6)), Zombie(new Vector3(0.4f, 1, z + 8)) };
         Hold(1, KeyCode.Mouse0);
-        Assert.Equal(new[] { 40, 65, 90 }, line.Select(z => z.Hp));
+        Assert.Equal(new[] { 40, 65, 90 }, line.Select(zombie => zombie.Hp));
         Assert.Equal(105, Scene.Player.Score);
     }
 
