@@ -10,7 +10,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.AI;
-using Objects;
 using Object = Objects.Object;
 
 [RequireComponent(typeof(Rigidbody))]
