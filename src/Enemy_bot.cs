@@ -68,7 +68,7 @@ public class Enemy_bot : Object
             Agent.speed = buffer;
             isAttacking = false;
             myPapaPool.gmLogic();
-            myPapaPool.returnObject((Object)this);
+            myPapaPool.returnObject(this);
             
         }
         

@@ -48,7 +48,7 @@ public class GameLogic : MonoBehaviour
             // Each shop prefab goes to a random shop point. Points are drawn independently, so two
             // shops can land on the same point.
             int s = rand.Next(0, masForShops.Length);
-            GameObject go = Instantiate(PrefabsShops[i], masForShops[s].position, masForShops[s].rotation, ParentForShops.transform);
+            Instantiate(PrefabsShops[i], masForShops[s].position, masForShops[s].rotation, ParentForShops.transform);
         }
         zombie.player = player;
         zombiePool = GetComponent<ObjectsPool>();
