@@ -121,7 +121,7 @@ public class GameLogic : MonoBehaviour
     {
         // Rounds starts at 1 and rises after each pause, so this message shows at rounds 5, 10 and
         // so on.
-        if (Rounds % 5 == 0)
+        if (Rounds % TurretRound == 0)
         {
             triggerCanvas.someMessage("Турельный раунд!");
         }

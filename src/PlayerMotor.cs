@@ -31,7 +31,7 @@ public class PlayerMotor : MonoBehaviour
         collider = GetComponent<CapsuleCollider>();
         // Freezes all rotation axes so collisions never tip the player; facing is set by LookAt
         // instead.
-        rb.constraints = RigidbodyConstraints.None | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;
+        rb.constraints = RigidbodyConstraints.FreezeRotation;
 
         // Mouse aim raycasts hit only the RayZone layer, triggers included.
         mask = LayerMask.GetMask("RayZone");                             //магия
